@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps one player position in three PlayerPrefs floats.
+/// </summary>
+public class SaveManager : MonoBehaviour
+{
+    private GameObject player;
+
+    void Start()
+    {
+        player = GameObject.FindGameObjectWithTag("Player");
+    }
+
+    public void Save()
+    {
+        PlayerPrefs.SetFloat("PlayerX", player.transform.position.x);
+        PlayerPrefs.SetFloat("PlayerY", player.transform.position.y);
+        PlayerPrefs.SetFloat("PlayerZ", player.transform.position.z);
+    }
+
+    public void Load()
+    {
+        // With nothing saved, GetFloat returns 0, so the player moves to the origin.
+        float x = PlayerPrefs.GetFloat("PlayerX");
+        float y = PlayerPrefs.GetFloat("PlayerY");
+        float z = PlayerPrefs.GetFloat("PlayerZ");
+
+        player.transform.position = new Vector3(x, y, z);
+    }
+}
