@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ScriptAi.Scripts;
 
 /// <summary>
 /// Applies a hit only while isHit is true, so further hits are ignored until DisableIsHit runs one
