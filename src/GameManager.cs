@@ -50,12 +50,15 @@ public class GameManager : MonoBehaviour
     public void btn_Next()
     {
         Preferences.Instance.Level++;
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
     public void btn_MainMenu()
     {
+        SceneManager.LoadScene("MainMenu");
     }
     public void btn_Replay()
     {
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
     public void btn_pause()
     {

@@ -293,6 +293,7 @@ public class Hudscript : MonoBehaviour
         spawner = LevelSpawner.Instance;
         m_playerCamera = PlayerCamera.Instance;
         m_missionManager = FindObjectOfType<MissionManager>();
+        StartCoroutine(timer());
     }
 
     // Update is called once per frame
@@ -592,6 +593,10 @@ public class Hudscript : MonoBehaviour
     }
     void PlayStealthAnimation(bool value)
     {
+        if (value)
+        {
+            StartCoroutine(waitForEnemyAnimation());
+        }
     }
     void GetControlsBack()
     {
@@ -602,6 +607,11 @@ public class Hudscript : MonoBehaviour
 
     public void OnRevivePressed(int health)
     {
+        PlayerHealthController playerHealth = Player.GetComponent<PlayerHealthController>();
+        playerHealth.power = health;
+        playerHealth.isDead = false;
+        UpdateHealthBar(health);
+        PlayerRespawn();
     }
 
     public void TimerReset()
@@ -611,6 +621,7 @@ public class Hudscript : MonoBehaviour
         EnableGameplayItems();
         remTime = totalTime;
         LevelEnded = false;
+        StartCoroutine(timer());
     }
     public void PlayerRespawn()
     {
@@ -781,13 +792,15 @@ public class Hudscript : MonoBehaviour
                 }
             }
         }
-        // TimerReset restores remTime but does not start this loop again. Once it has exited, it
-        // has to be started anew.
+        // Once this loop has exited, TimerReset restores remTime and starts it anew.
         sound_m.ClockTickingSound.Stop();
         DisplayTimesUp();
     }
     public void UpdateTimerBar(float time)
     {
+        // Shown as mm:ss, as the bomb timer shows it.
+        timerText.text = string.Format("{0}:{1}", Mathf.Floor(time / 60).ToString("00"), Mathf.Floor(time % 60).ToString("00"));
+        timeBar.fillAmount = time / totalTime;
     }
 
     /// <summary>
@@ -1477,6 +1490,11 @@ public class Hudscript : MonoBehaviour
         {
             activePlayerMasks.Masks[GameData.GetMaskEquipped() - 1].SetActive(true);
         }
+        // From here on the swapped-in character is the one that plays.
+        spawner.Player = m_updatedPlayer;
+        Player = m_updatedPlayer.transform;
+        anim = m_updatedPlayer.GetComponent<Animator>();
+        m_shooter_control = m_updatedPlayer.GetComponent<MeleeShooterController>();
     }
     public void OnStatsBtnPressed()
     {

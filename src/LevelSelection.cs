@@ -43,9 +43,9 @@ public class LevelSelection : MonoBehaviour
         if (Preferences.Instance.UnlockedAll != 1)
         {
             for(int i = 0; i < BtnLevels.Length; i++){
-                // Levels up to the current one are open. With Level 3, buttons 0 to 2 are
+                // Levels up to the unlocked one are open. With LevelUnlock 3, buttons 0 to 2 are
                 // interactable and the rest locked.
-                if(i <= Preferences.Instance.Level-1){
+                if(i <= Preferences.Instance.LevelUnlock-1){
                     // BtnLevels and BtnLocked are indexed together, so both arrays need the same
                     // length.
                     BtnLevels[i].GetComponent<Button>().interactable = true;

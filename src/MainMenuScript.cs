@@ -52,8 +52,7 @@ public class MainMenuScript : MonoBehaviour
             AudioListener.volume = 0;
         }
         srcBtnClick = gameObject.AddComponent<AudioSource>();
-        // Coins here come from GameData, while other screens read Preferences.Instance.Coins.
-        TotalCoins.text = GameData.GetCash().ToString();
+        TotalCoins.text = Preferences.Instance.Coins.ToString();
         if(Preferences.Instance.RateUs == 1)
         {
             BtnRateUs.SetActive(false);
@@ -138,9 +137,9 @@ public class MainMenuScript : MonoBehaviour
     }
     public void NewGameYes()
     {
-        // Clears every stored key, sound setting included. The Preferences singleton keeps its
-        // loaded values in memory, and its next save writes them back.
-        PlayerPrefs.DeleteAll();
+        // Clears every stored key, sound setting included, and reloads the Preferences singleton
+        // with the defaults.
+        Preferences.Instance.Reset();
         btn_Play();
     }
     public void NewGameNo()
@@ -204,7 +203,7 @@ public class MainMenuScript : MonoBehaviour
     {
         if(Preferences.Instance.CheckInternetConnectivity())
         {
-
+            Application.OpenURL("https://play.google.com/store/apps/developer?id=Sample+Studio");
         }
         else
         {
@@ -245,7 +244,7 @@ public class MainMenuScript : MonoBehaviour
     public void SoundOFF(){
         PlayerPrefs.SetInt("Sound",1);
         AudioListener.volume = 0;
-        SoundONobj.SetActive(true);
-        SoundOffobj.SetActive(false);
+        SoundONobj.SetActive(false);
+        SoundOffobj.SetActive(true);
     }
 }

@@ -13,7 +13,7 @@ public class SceneSwitch : MonoBehaviour
 
     private void Switch()
     {
-        Application.LoadLevel(1);
+        Application.LoadLevel(scene);
     }
 
     private void Update()

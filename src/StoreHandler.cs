@@ -24,9 +24,15 @@ public class StoreHandler : MonoBehaviour
         get50Coin = true;
     }
     public void CoinPack1click(){
+        pack1 = true;
+        FindObjectOfType<MyIAPManager>().BuyProductID(MyIAPManager.purchaseIDController[1].purchaseID, 1);
     }
     public void CoinPack2click(){
+        pack2 = true;
+        FindObjectOfType<MyIAPManager>().BuyProductID(MyIAPManager.purchaseIDController[2].purchaseID, 2);
     }
     public void CoinPack3click(){
+        pack3 = true;
+        FindObjectOfType<MyIAPManager>().BuyProductID(MyIAPManager.purchaseIDController[3].purchaseID, 3);
     }
 }

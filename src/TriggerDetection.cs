@@ -29,7 +29,8 @@ public class TriggerDetection : MonoBehaviour
     }
 
     /// <summary>
-    /// The first tag chain is exclusive; Water, Cash and Health are checked separately after it.
+    /// The first tag chain is exclusive; weapon pickups, Water, Cash and Health are checked separately
+    /// after it.
     /// Enemy weapon contact deals 2 damage, subject to the health controller's hit gate.
     /// </summary>
     private void OnTriggerEnter(Collider other)
@@ -90,6 +91,13 @@ public class TriggerDetection : MonoBehaviour
             hud.missionDetailsScreen.SetActive(true);
             hud.missionDetailText.text = MissionObjectives("Get into the car and hunt down the most wanted gangsters!");
             hud.DisplayMissionHint("Enemies have got weapons. Use inventory to change weapon!");
+        }
+        if (other.CompareTag("Rifle") || other.CompareTag("Pistol") || other.CompareTag("Bazooka") || other.CompareTag("Bat"))
+        {
+            // A weapon pickup: OnActionBtnPressed equips it.
+            ActionType = other.tag;
+            ActionTriggerObject = other.gameObject;
+            hud.ActionBtn.SetActive(true);
         }
         if (other.CompareTag("Water"))
         {
