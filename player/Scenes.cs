@@ -56,7 +56,7 @@ public static class Scenes
             button.AddComponent<Button>();
             button.SetActive(true);
         }
-        GameObject store = Obj("Store");
+        GameObject store = Obj("StoreHandler");
         store.AddComponent<StoreHandler>();
         store.AddComponent<MyIAPManager>();
         GameObject promo = Obj("MoreGames");
@@ -165,7 +165,8 @@ public static class Scenes
             l.Levels = new GameObject[10];
             l.Players = new GameObject[3];
         });
-        Show(Add<GameManager>(Obj("GameManager"), g => g.totalLevels = 10).GamePlayPanel);
+        GameManager game = Add<GameManager>(Obj("GameManager"), g => g.totalLevels = 10);
+        Show(game.GamePlayPanel, game.nextButton);
         Add<SoundManager>(Obj("SoundManager"));
     }
 

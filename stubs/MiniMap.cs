@@ -34,7 +34,8 @@ public class bl_MiniMapItem : MonoBehaviour
     /// <summary>Removes the icon; the game always asks for it at once.</summary>
     public void DestroyItem(bool immediate)
     {
-        Destroy(Icon);
+        if (icon != null)
+            Destroy(icon);
     }
 }
 

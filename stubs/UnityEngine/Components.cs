@@ -229,9 +229,11 @@ namespace UnityEngine
 
         internal void Advance()
         {
-            progress = Mathf.Min(0.9f, progress + 0.3f);
             if (progress < 0.9f)
+            {
+                progress = Mathf.Min(0.9f, progress + 0.3f);
                 return;
+            }
             isDone = true;
             Engine.loading.Remove(this);
             Engine.LoadLater(scene);
