@@ -1,15 +1,11 @@
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class PreferencesTests
+public class PreferencesTests : Play
 {
     [Fact]
     public void SetterSavesAtOnceAndResetBringsTheDefaultsBack()
     {
-        Engine.Reset();
-        Preferences.Instance.Reset();
         Preferences.Instance.Coins = 250;
         Preferences.Instance.LevelUnlock = 4;
         Assert.Equal(250, PlayerPrefs.GetInt("coins"));
