@@ -26,7 +26,7 @@ public static class Scenes
     {
         Obj("Camera", "MainCamera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
         MainMenuScript menu = Add<MainMenuScript>(Obj("MainMenuScript"));
-        Show(menu.MainMenu, menu.mainCanvas, menu.BtnRateUs, menu.BtnRemoveAds);
+        Show(menu.MainMenu, menu.mainCanvas, menu.BtnRateUs, menu.BtnRemoveAds, menu.SoundONobj);
         ItemSelectionMain items = Add<ItemSelectionMain>(Obj("ItemSelectionMain"), i =>
         {
             i.ItemsList = new GameObject[4];
