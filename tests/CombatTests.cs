@@ -5,15 +5,6 @@ using Xunit;
 
 public class CombatTests : Play
 {
-    Hudscript hud;
-
-    void Start(int level)
-    {
-        GameData.SetCurrentLevel(level);
-        Load("GamePlay");
-        hud = Get<Hudscript>();
-    }
-
     /// <summary>Starts the gangsters' mission of level 3 and puts the crosshair on one of them.</summary>
     GameObject Gangster(string name)
     {

@@ -4,17 +4,6 @@ using Xunit;
 
 public class GamePlayTests : Play
 {
-    Hudscript hud;
-
-    void Start(int level)
-    {
-        GameData.SetCurrentLevel(level);
-        Load("GamePlay");
-        hud = Get<Hudscript>();
-    }
-
-    static PlayerHealthController Health => Obj("Player").GetComponent<PlayerHealthController>();
-
     static bool StartMarkerShown(int level) => Obj("Levels[" + (level - 1) + "]").transform.Find("start").gameObject.activeSelf;
 
     [Fact]

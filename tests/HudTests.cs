@@ -3,15 +3,10 @@ using Xunit;
 
 public class HudTests : Play
 {
-    readonly Hudscript hud;
-
     public HudTests()
     {
-        Load("GamePlay");
-        hud = Get<Hudscript>();
+        Start(1);
     }
-
-    static PlayerHealthController Health => Obj("Player").GetComponent<PlayerHealthController>();
 
     [Fact]
     public void PauseFreezesTheTimerAndResumeBringsTheHudBackThenTheAI()

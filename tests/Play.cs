@@ -15,6 +15,7 @@ using Object = UnityEngine.Object;
 public abstract class Play : IDisposable
 {
     protected readonly List<string> trace = new List<string>();
+    protected Hudscript hud;
 
     protected Play()
     {
@@ -39,6 +40,16 @@ public abstract class Play : IDisposable
         Engine.Load(scene);
         Engine.Frame();
     }
+
+    /// <summary>The city, at the saved level given.</summary>
+    protected void Start(int level)
+    {
+        GameData.SetCurrentLevel(level);
+        Load("GamePlay");
+        hud = Get<Hudscript>();
+    }
+
+    protected static PlayerHealthController Health => Obj("Player").GetComponent<PlayerHealthController>();
 
     /// <summary>What a button's event does: the call, then a frame.</summary>
     protected static void Click(Action handler)
