@@ -122,7 +122,7 @@ namespace UnityEngine
                     && near < nearest)
                 {
                     nearest = near;
-                    hitInfo = new RaycastHit { collider = c, distance = near };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;

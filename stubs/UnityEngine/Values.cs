@@ -90,7 +90,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider.transform;
-        public float distance { get; internal set; }
     }
 
     public enum Space
