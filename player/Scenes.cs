@@ -149,7 +149,7 @@ public static class Scenes
         string[] pickups = { "Cash", "Health", "FirstAid", "Water", "Finish", "EnemyWeapon", "BombDiffuse", "Rifle" };
         for (int i = 0; i < pickups.Length; i++)
             Marker(pickups[i] == "Rifle" ? "RiflePickup" : pickups[i], pickups[i], null).transform.position = new Vector3(10 + 3 * i, -20, 0);
-        Find("Cash").AddComponent<Invector.vRotateObject>().rotationSpeed = new Vector3(0, 90, 0);
+        Engine.Find("Cash").AddComponent<Invector.vRotateObject>().rotationSpeed = new Vector3(0, 90, 0);
         Add<GunController>(Obj("Gun"), g => g.muzzleFlash = new ParticleSystem[2]);
         Obj("SaveManager").AddComponent<SaveManager>();
         Obj("PlayerAim").AddComponent<PlayerAim>();
@@ -234,8 +234,6 @@ public static class Scenes
         o.SetActive(active);
         return o;
     }
-
-    static GameObject Find(string name) => Engine.Find(name);
 
     static void Show(params GameObject[] objects)
     {

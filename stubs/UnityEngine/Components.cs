@@ -111,7 +111,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             float nearest = float.PositiveInfinity;
-            foreach (Collider c in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled))
+            foreach (Collider c in Object.FindObjectsOfType<Collider>().Where(c => c.enabled))
             {
                 Vector3 half = (c is BoxCollider box ? box.size : Vector3.one) * 0.5f;
                 Vector3 center = c.transform.position;
