@@ -165,7 +165,7 @@ public class GameData : MonoBehaviour {
 
 	public static int GetRateUsStatus() => PlayerPrefs.GetInt(rateUs, 0);
 
-	public static void SetRateUs() => PlayerPrefs.SetInt(rateUs, 1);
+	public static void SetRateUs() => Preferences.Instance.RateUs = 1;
 
 	public static int GetRemoveAdsStatus() => PlayerPrefs.GetInt(RemoveAds, 0);
 

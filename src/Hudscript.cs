@@ -283,6 +283,7 @@ public class Hudscript : MonoBehaviour
         // Time.timeScale is global and survives scene loads. The pause (0), inventory (0.2) and
         // failure (0.2) states would otherwise carry into this scene.
         Time.timeScale = 1.0f;
+        enableAI = true;
         sound_m = SoundManager.Instance;
         // An object tagged "Player" must exist when this runs, or reading its transform throws.
         Player = GameObject.FindGameObjectWithTag("Player").transform;
@@ -483,6 +484,7 @@ public class Hudscript : MonoBehaviour
         // With timeScale 0, Time.deltaTime and WaitForSeconds stop, so the mission timer and the
         // diffuse bar freeze until Resume.
         Time.timeScale = 0f;
+        enableAI = false;
         sound_m.ButtonClickSound.Play();
         FindObjectOfType<GameUI>().panels.miniMap.SetActive(false);
 
@@ -627,6 +629,7 @@ public class Hudscript : MonoBehaviour
     }
     public void PlayerRespawn()
     {
+        Time.timeScale = 1f;
         levelFailedScreen.SetActive(false);
         sound_m.GameplaySound.Play();
 

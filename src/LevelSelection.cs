@@ -84,11 +84,13 @@ public class LevelSelection : MonoBehaviour
         SceneManager.LoadScene(LevelBasedScene);
     }
    public void btnLocked(){
+        MessagePannel.SetActive(true);
         StartCoroutine(wait());
     }
     public void VideoWatched(int Num){
         // Num is one-based, matching the level number shown on the button.
         BtnLevels[Num-1].SetActive(true);
+        BtnLevels[Num-1].GetComponent<Button>().interactable = true;
         Preferences.Instance.LevelUnlock = Num;
         BtnLocked[Num-1].SetActive(false);
         Debug.Log("Watching Video");
@@ -97,6 +99,7 @@ public class LevelSelection : MonoBehaviour
         for (int i = 0; i < BtnLevels.Length; i++)
         {
             BtnLevels[i].SetActive(true);
+            BtnLevels[i].GetComponent<Button>().interactable = true;
             BtnLocked[i].SetActive(false);
         }
     }

@@ -46,10 +46,14 @@ public class MainMenuScript : MonoBehaviour
         if(PlayerPrefs.GetInt("Sound",0) == 0)
         {
             AudioListener.volume = 1;
+            SoundONobj.SetActive(true);
+            SoundOffobj.SetActive(false);
         }
         else
         {
             AudioListener.volume = 0;
+            SoundONobj.SetActive(false);
+            SoundOffobj.SetActive(true);
         }
         srcBtnClick = gameObject.AddComponent<AudioSource>();
         TotalCoins.text = Preferences.Instance.Coins.ToString();

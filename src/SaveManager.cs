@@ -14,6 +14,7 @@ public class SaveManager : MonoBehaviour
 
     public void Save()
     {
+        player = GameObject.FindGameObjectWithTag("Player");
         PlayerPrefs.SetFloat("PlayerX", player.transform.position.x);
         PlayerPrefs.SetFloat("PlayerY", player.transform.position.y);
         PlayerPrefs.SetFloat("PlayerZ", player.transform.position.z);
@@ -25,6 +26,7 @@ public class SaveManager : MonoBehaviour
         float x = PlayerPrefs.GetFloat("PlayerX");
         float y = PlayerPrefs.GetFloat("PlayerY");
         float z = PlayerPrefs.GetFloat("PlayerZ");
+        player = GameObject.FindGameObjectWithTag("Player");
 
         player.transform.position = new Vector3(x, y, z);
     }

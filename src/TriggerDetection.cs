@@ -207,5 +207,9 @@ public class TriggerDetection : MonoBehaviour
         {
             hud.BombDiffuseBtn.SetActive(false);
         }
+        if (other.CompareTag("Rifle") || other.CompareTag("Pistol") || other.CompareTag("Bazooka") || other.CompareTag("Bat"))
+        {
+            hud.ActionBtn.SetActive(false);
+        }
     }
 }

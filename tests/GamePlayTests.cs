@@ -159,6 +159,7 @@ public class GamePlayTests : Play
         Click(hud.onRateUsYes);
         Assert.False(Shown("rateUsScreen"));
         Assert.Equal(1, GameData.GetRateUsStatus());
+        Assert.Equal(1, Preferences.Instance.RateUs);
         Assert.Contains(trace, l => l.StartsWith("url:"));
     }
 
@@ -246,6 +247,9 @@ public class GamePlayTests : Play
         Start(1);
         Enter("Player", "RiflePickup");
         Assert.True(Shown("ActionBtn"));
+        Engine.Trigger("OnTriggerExit", Obj("Player"), Obj("RiflePickup"));
+        Assert.False(Shown("ActionBtn"));
+        Enter("Player", "RiflePickup");
         Click(hud.OnActionBtnPressed);
         Assert.Equal(MeleeShooterController.GunEquipped.Rifle, MeleeShooterController.Instance.PlayerHasGun);
         Assert.False(Shown("ActionBtn") || Shown("RiflePickup"));

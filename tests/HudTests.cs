@@ -18,7 +18,7 @@ public class HudTests : Play
         Assert.False(Shown("miniMap") || Shown("HudItems") || Shown("gamePlayControls"));
         Wait(3f);
         Assert.Equal("01:39", hud.timerText.text);
-        Hudscript.enableAI = false;
+        Assert.False(Hudscript.enableAI);
         Click(hud.OnResumePressed);
         Assert.Equal(1, Time.timeScale);
         Assert.True(Shown("miniMap") && Shown("HudItems") && Shown("gamePlayControls"));
@@ -30,11 +30,12 @@ public class HudTests : Play
     [Fact]
     public void MenuAndRetryLeaveAtNormalSpeed()
     {
-        Time.timeScale = 0.2f;
+        Click(hud.OnPausePressed);
         Click(hud.onMenuPressed);
         Assert.Equal(1, Time.timeScale);
         Assert.True(Shown("DummyMenuLoading"));
         Load("GamePlay");
+        Assert.True(Hudscript.enableAI);
         Time.timeScale = 0;
         Click(Get<Hudscript>().onRetryPressed);
         Assert.Equal("LoadingScene", Scene);
@@ -67,8 +68,9 @@ public class HudTests : Play
         Assert.False(Shown("levelFailedScreen"));
         Assert.True(Shown("gamePlayControls") && Shown("HudItems"));
         Assert.Contains("enabled: PlayerMesh[3] SkinnedMeshRenderer = False", trace);
-        // Ten blinks of 0.4 s, in the slow motion that the failure started.
-        Wait(20f);
+        Assert.Equal(1, Time.timeScale);
+        // Ten blinks of 0.4 s.
+        Wait(4f);
         Assert.True(hud.PlayerMesh[3].enabled);
         Assert.Contains("sound: play GameplaySound", trace);
     }
@@ -113,8 +115,11 @@ public class HudTests : Play
     }
 
     [Fact]
-    public void SavedPositionComesBackOnLoad()
+    public void SavedPositionComesBackOnLoadAfterAStoreVisit()
     {
+        GameData.SetOutfitEquipped(3);
+        Click(hud.OnStoreBtnPressed);
+        Click(hud.OnStoreBackBtn);
         Transform player = Obj("Player").transform;
         player.position = new Vector3(10, 0, 5);
         Click(Get<SaveManager>().Save);

@@ -134,6 +134,9 @@ public class MenuTests : Play
         Assert.Equal(0, AudioListener.volume);
         Click(game.btn_resume);
         Assert.Equal(volume, AudioListener.volume);
+        Load("MainMenu");
+        Assert.Equal(on, Shown("SoundONobj"));
+        Assert.Equal(!on, Shown("SoundOffobj"));
     }
 
     [Fact]

@@ -25,7 +25,6 @@ public abstract class Play : IDisposable
         Constants.selectedLevel = 1;
         LevelSelection.changeOccour = false;
         StoreHandler.get50Coin = StoreHandler.pack1 = StoreHandler.pack2 = StoreHandler.pack3 = false;
-        Hudscript.enableAI = true;
         Scenes.Register();
     }
 

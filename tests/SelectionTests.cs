@@ -56,7 +56,7 @@ public class SelectionTests : Play
         ItemSelectionMain items = Get<ItemSelectionMain>();
         Click(items.BtnUnlockAll);
         Assert.Equal(1, Preferences.Instance.UnlockedAll);
-        Assert.All(Enumerable.Range(0, 10), i => Assert.False(Shown("BtnLocked[" + i + "]")));
+        Assert.All(Enumerable.Range(0, 10), i => Assert.False(Shown("BtnLocked[" + i + "]") || !Obj("BtnLevels[" + i + "]").GetComponent<Button>().interactable));
         Click(items.btnNext);
         Click(items.btnNext);
         Assert.True(Shown("btnPlay"));
@@ -126,8 +126,8 @@ public class SelectionTests : Play
     {
         Load("MainMenu");
         LevelSelection levels = Get<LevelSelection>();
-        Obj("MessagePannel").SetActive(true);
         Click(levels.btnLocked);
+        Assert.True(Shown("MessagePannel"));
         Wait(1.9f);
         Assert.True(Shown("MessagePannel"));
         Wait(0.2f);
@@ -136,7 +136,6 @@ public class SelectionTests : Play
         Click(() => levels.VideoWatched(4));
         Assert.Equal(4, Preferences.Instance.LevelUnlock);
         Assert.False(Shown("BtnLocked[3]"));
-        Load("MainMenu");
         Assert.True(Obj("BtnLevels[3]").GetComponent<Button>().interactable);
     }
 
