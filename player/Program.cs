@@ -1,5 +1,6 @@
 // The start: stands in for the Unity player. It loads build index 0, then reads a person's commands
 // from standard input until its end or `quit`, and runs one frame after each (README lists them).
+// PlayerPrefs are written when it ends, as the Unity player writes them when the app quits.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -33,6 +34,7 @@ public static class Program
                 Console.WriteLine("? " + e.Message);
             }
         }
+        PlayerPrefs.Save();
     }
 
     static void Command(string[] w)

@@ -31,6 +31,7 @@ public static class Scenes
         {
             i.ItemsList = new GameObject[4];
             i.PricesList = new[] { 0, 100, 200, 300 };
+            i.TotalCoins = menu.TotalCoins;
             i.MainMenu = menu.MainMenu;
             i.GameType = menu.GameType;
             i.Itemselection = menu.ItemSelection;
@@ -66,14 +67,14 @@ public static class Scenes
         Add<Rating>(Obj("Rating"), r => r.serverUrl = Environment.GetEnvironmentVariable("RATING_URL") ?? "http://localhost:8765/rating");
         GameObject[] characters = new[] { "Micheal", "Trevor", "Franklin" }.Select((name, i) =>
         {
-            GameObject c = Obj(name, "Player");
+            GameObject c = Obj(name, "Player", menu.Players.transform);
             c.transform.position = new Vector3(100 * (i + 1), 0, 0);
             c.AddComponent<Animator>();
             c.AddComponent<BoxCollider>();
             Add<OriginalPosition>(c, o => o.PlayerNumber = i + 1);
             return c;
         }).ToArray();
-        GameObject selection = Obj("PlayerSelection");
+        GameObject selection = Obj("PlayerSelection", parent: menu.Players.transform);
         Add<PlayerSelection>(selection);
         Add<TouchToPlayer>(selection, t => t.PlayerCharacter1 = characters[0]);
         GameObject showroom = Obj("Showroom");
@@ -95,12 +96,14 @@ public static class Scenes
             h.levelReward = 500;
         });
         hud.StoreCam.enabled = false;
-        Show(hud.HudItems, hud.gamePlayControls);
+        Show(hud.HudItems, hud.gamePlayControls, hud.InventoryBtn, hud.PunchSelectBtn);
+        foreach (GameObject button in new[] { hud.PistolSelectBtn, hud.RifleSelectBtn, hud.BazookaSelectBtn, hud.BatSelectBtn, hud.PunchSelectBtn })
+            button.transform.parent = hud.InventoryUI.transform;
         Show(hud.Canvases);
         hud.MissionHint.transform.parent = hud.MissionHintBG.transform;
         Add<SceneSwitch>(hud.DummyLoading, s => s.scene = 4);
         Add<HomeLoading>(hud.DummyMenuLoading);
-        hud.storePlayer = Add<PlayerInStore>(Obj("PlayerInStore"), p =>
+        hud.storePlayer = Add<PlayerInStore>(Obj("PlayerInStore", parent: hud.StoreObject.transform), p =>
         {
             p.MichealOutfits = new GameObject[5];
             p.TrevorOutfits = new GameObject[5];
@@ -141,7 +144,7 @@ public static class Scenes
         Add<EffectsAccess>(Obj("EffectsAccess"));
         Show(Add<GameUI>(Obj("GameUI")).panels.miniMap);
         Obj("MiniMap").AddComponent<bl_MiniMap>();
-        Add<ChangeMasks>(Obj("ChangeMasks"), c =>
+        Add<ChangeMasks>(Obj("ChangeMasks", parent: hud.StoreObject.transform), c =>
         {
             c.weapons = new GameObject[4];
             c.Masks = new GameObject[6];
@@ -149,6 +152,7 @@ public static class Scenes
         string[] pickups = { "Cash", "Health", "FirstAid", "Water", "Finish", "EnemyWeapon", "BombDiffuse", "Rifle" };
         for (int i = 0; i < pickups.Length; i++)
             Marker(pickups[i] == "Rifle" ? "RiflePickup" : pickups[i], pickups[i], null).transform.position = new Vector3(10 + 3 * i, -20, 0);
+        Engine.Find("BombDiffuse").transform.parent = spawner.Levels[0].transform;
         Engine.Find("Cash").AddComponent<Invector.vRotateObject>().rotationSpeed = new Vector3(0, 90, 0);
         Add<GunController>(Obj("Gun"), g => g.muzzleFlash = new ParticleSystem[2]);
         Obj("SaveManager").AddComponent<SaveManager>();
@@ -163,7 +167,7 @@ public static class Scenes
         Add<levelManager>(Obj("levelManager"), l =>
         {
             l.Levels = new GameObject[10];
-            l.Players = new GameObject[3];
+            l.Players = new GameObject[4];
         });
         GameManager game = Add<GameManager>(Obj("GameManager"), g => g.totalLevels = 10);
         Show(game.GamePlayPanel, game.nextButton);
@@ -214,6 +218,8 @@ public static class Scenes
         human.AddComponent<Animator>();
         human.AddComponent<BoxCollider>();
         T health = Add<T>(human, h => h.reward = 50);
+        health.CashObj.tag = "Cash";
+        health.CashObj.AddComponent<BoxCollider>();
         health.HealthBar.transform.parent = Obj("HealthBarBG", parent: human.transform).transform;
         return human;
     }

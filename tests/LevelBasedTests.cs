@@ -26,6 +26,10 @@ public class LevelBasedTests : Play
         Assert.Equal(1, Time.timeScale);
         Assert.True(Shown("GamePlayPanel"));
         Assert.False(Shown("pausePanel"));
+
+        Preferences.Instance.Itemselected = 4;
+        Load("LevelBased");
+        Assert.True(Shown("Players[3]"));
     }
 
     [Theory]

@@ -224,6 +224,7 @@ public class MenuTests : Play
     {
         GameData.SetFranklinPurchaseStatus(1);
         Load("MainMenu");
+        Click(Get<MainMenuScript>().btn_Play);
         Engine.Tap(200, 0);
         Assert.Contains("anim: Trevor trigger Action", trace);
         Assert.Contains("anim: Micheal trigger Back", trace);
