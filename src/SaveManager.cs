@@ -5,12 +5,8 @@ using UnityEngine;
 /// </summary>
 public class SaveManager : MonoBehaviour
 {
+    // Found at each Save and Load: the store may swap the player that plays.
     private GameObject player;
-
-    void Start()
-    {
-        player = GameObject.FindGameObjectWithTag("Player");
-    }
 
     public void Save()
     {
