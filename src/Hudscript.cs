@@ -314,7 +314,7 @@ public class Hudscript : MonoBehaviour
             {
                 // The diffuse button hides below, so no release follows: the diffuse ends here.
                 isDiffusing = false;
-                StopCoroutine(TimerCount.Instance.timer());
+                TimerCount.Instance.StopAllCoroutines();
                 m_missionManager.lvl1.Bomb.GetComponent<bl_MiniMapItem>().DestroyItem(true);
                 // Constants.selectedLevel is 1-based and Levels is 0-based, so level 1 is
                 // Levels[0].

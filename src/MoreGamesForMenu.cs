@@ -14,6 +14,7 @@ public class MoreGamesForMenu : MonoBehaviour
     private Image render;
     private bool same = false;
     private WWW www;
+    private Sprite downloaded;
     private static int currentIcon = 0; //Can make this static so that it will increment if put in the same scene(while don't destroy onload)
     private System.Collections.Generic.Dictionary<string, string> ratingDictionary = new System.Collections.Generic.Dictionary<string, string>();
 
@@ -89,8 +90,8 @@ public class MoreGamesForMenu : MonoBehaviour
     public void ImageClicked()
     {
         Debug.Log("Image Clicked");
-        // This checks the same flag ChangeIcon set, so the link opened always matches the image on
-        // screen.
+        // This checks the same flag ChangeIcon set, so the link opened matches the slot it picked.
+        // After a failed download, the image on screen is still the previous slot's.
         if (!same)
         {
             Application.OpenURL(PlayerPrefs.GetString("Game" + currentIcon + "Url"));
@@ -120,10 +121,25 @@ public class MoreGamesForMenu : MonoBehaviour
         WWW www = new WWW(url);
 
         yield return www;
+        // A failed download, or an empty slot URL, keeps the icon that is shown.
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Destroy(texture);
+            www.Dispose();
+            yield break;
+        }
         www.LoadImageIntoTexture(texture);
+        www.Dispose();
         Sprite image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         // overrideSprite changes what is drawn without replacing the Image's assigned sprite.
         render.overrideSprite = image;
+        // The picture it replaces is freed, so icon changes don't pile up textures.
+        if (downloaded != null)
+        {
+            Destroy(downloaded.texture);
+            Destroy(downloaded);
+        }
+        downloaded = image;
     }
 
     

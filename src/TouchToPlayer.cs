@@ -31,7 +31,7 @@ public class TouchToPlayer : MonoBehaviour
         PlayerCharacter1.GetComponent<OriginalPosition>().Trail2.SetActive(false);
     }
 
-    private void FixedUpdate()
+    private void Update()
     {
         if (Input.GetMouseButtonDown(0))
         {

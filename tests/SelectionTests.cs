@@ -167,6 +167,9 @@ public class SelectionTests : Play
         Load("MainMenu");
         Wait(0.1f);
         Assert.Contains(picture, trace);
+        Sprite first = Obj("MoreGames").GetComponent<Image>().overrideSprite;
+        Wait(15f);
+        Assert.True(first == null && first.texture == null);
         Click(Get<MoreGamesForMenu>().ImageClicked);
         Assert.Contains("url: " + link, trace);
         Click(Get<MoreGamesForMenu>().Cross);

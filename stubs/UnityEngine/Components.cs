@@ -293,6 +293,9 @@ namespace UnityEngine
 
         internal bool Wait(int milliseconds) => ((IAsyncResult)task).AsyncWaitHandle.WaitOne(milliseconds);
 
+        /// <summary>Releases the finished download's wait handle.</summary>
+        public void Dispose() => task.Dispose();
+
         /// <summary>The texture takes the PNG's width and height.</summary>
         public void LoadImageIntoTexture(Texture2D texture)
         {
