@@ -318,7 +318,7 @@ public class Hudscript : MonoBehaviour
                 m_missionManager.lvl1.Bomb.GetComponent<bl_MiniMapItem>().DestroyItem(true);
                 // Constants.selectedLevel is 1-based and Levels is 0-based, so level 1 is
                 // Levels[0].
-                spawner.Levels[Constants.selectedLevel - 1].gameObject.SetActive(false); ;
+                spawner.Levels[Constants.selectedLevel - 1].SetActive(false);
                 BombDiffuseBtn.SetActive(false);
                 TimerCount.Instance.gameObject.SetActive(false);
                 bombDiffuseBg.SetActive(false);
@@ -682,7 +682,7 @@ public class Hudscript : MonoBehaviour
     public void DisplayMissionHint(string Hint)
     {
         MissionHintBG.SetActive(true);
-        MissionHint.text = Hint.ToString();
+        MissionHint.text = Hint;
         StartCoroutine(waitForMissionHintDisable());
     }
     IEnumerator waitForMissionHintDisable()
@@ -697,7 +697,7 @@ public class Hudscript : MonoBehaviour
         // finishing level 2 when it was the furthest level sets the current level to 3, so
         // Levels[2] is switched on here. Only the first five entries of Levels are ever activated
         // this way.
-        Destroy(spawner.Levels[Constants.selectedLevel - 1].gameObject);
+        Destroy(spawner.Levels[Constants.selectedLevel - 1]);
         levelCompleteScreen.SetActive(true);
 
         if (GameData.GetCurrentLevel() <= 5)
@@ -715,7 +715,7 @@ public class Hudscript : MonoBehaviour
         yield return new WaitForSecondsRealtime(1);
         levelFailedScreen.SetActive(true);
         // The failed level is switched back on so it can be played again.
-        spawner.Levels[Constants.selectedLevel - 1].gameObject.SetActive(true);
+        spawner.Levels[Constants.selectedLevel - 1].SetActive(true);
         // Level 2 clears its car flag so the car can be created again on the next attempt.
         if (Constants.selectedLevel == 2)
         {
@@ -894,7 +894,6 @@ public class Hudscript : MonoBehaviour
         // The crosshair's transform position is used as a screen point to cast a ray from the main
         // camera.
         Ray ray = Camera.main.ScreenPointToRay(m_shooter_control.Crosshair.transform.position);
-        int layerID = LayerMask.NameToLayer("Player");
 
         // The range is unlimited and no layer mask is passed, so the first collider on any layer
         // is the one hit.
@@ -945,8 +944,6 @@ public class Hudscript : MonoBehaviour
         RaycastHit hit;
 
         Ray ray = Camera.main.ScreenPointToRay(m_shooter_control.Crosshair.transform.position);
-
-        int layerID = LayerMask.NameToLayer("Player");
 
         if (Physics.Raycast(ray, out hit, Mathf.Infinity))
         {
@@ -1470,15 +1467,15 @@ public class Hudscript : MonoBehaviour
         {
             // If the current player is not 1, 2 or 3, m_updatedPlayer keeps its earlier value,
             // which is null on first use.
-            m_updatedPlayer = spawner.MichealOutfits[GameData.GetOutfitEquipped() - 1].gameObject;
+            m_updatedPlayer = spawner.MichealOutfits[GameData.GetOutfitEquipped() - 1];
         }
         else if (GameData.GetCurrentPlayer() == 2)
         {
-            m_updatedPlayer = spawner.TrevorOutfits[GameData.GetOutfitEquipped() - 1].gameObject;
+            m_updatedPlayer = spawner.TrevorOutfits[GameData.GetOutfitEquipped() - 1];
         }
         else if (GameData.GetCurrentPlayer() == 3)
         {
-            m_updatedPlayer = spawner.FranklinOutfits[GameData.GetOutfitEquipped() - 1].gameObject;
+            m_updatedPlayer = spawner.FranklinOutfits[GameData.GetOutfitEquipped() - 1];
         }
         m_updatedPlayer.SetActive(true);
         m_updatedPlayer.transform.position = spawner.Player.transform.position;
@@ -1678,8 +1675,7 @@ public class Hudscript : MonoBehaviour
     public void Store_WeaponSelectBtn(int value)
     {
         sound_m.ButtonClickSound.Play();
-        GameObject t_ChangeMask = FindObjectOfType<ChangeMasks>().gameObject;
-        GameObject[] _Weapons = t_ChangeMask.GetComponent<ChangeMasks>().weapons;
+        GameObject[] _Weapons = FindObjectOfType<ChangeMasks>().weapons;
         for (int i = 0; i < _Weapons.Length; i++)
         {
             _Weapons[i].SetActive(false);
@@ -1903,8 +1899,7 @@ public class Hudscript : MonoBehaviour
     public void Store_MaskSelectBtn(int value)
     {
         sound_m.ButtonClickSound.Play();
-        GameObject t_ChangeMask = FindObjectOfType<ChangeMasks>().gameObject;
-        GameObject[] _Masks = t_ChangeMask.GetComponent<ChangeMasks>().Masks;
+        GameObject[] _Masks = FindObjectOfType<ChangeMasks>().Masks;
         for (int i = 0; i < _Masks.Length; i++)
         {
             _Masks[i].SetActive(false);
