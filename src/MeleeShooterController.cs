@@ -173,7 +173,6 @@ public class MeleeShooterController : MonoBehaviour
             RaycastHit hit;
             // The ray goes through the crosshair's position read as a screen point.
             Ray ray = Camera.main.ScreenPointToRay(Crosshair.transform.position);
-            int playerMask = LayerMask.NameToLayer("Player");
             // No layer mask is passed, so the first collider on the ray, on any layer, takes the
             // hit.
             if (Physics.Raycast(ray, out hit, Mathf.Infinity))

@@ -88,7 +88,7 @@ public void Skip(Text WritablText, string Messagetext)
         {
             StopAllCoroutines();
             WritablText.text = string.Empty;
-            WritablText.text = Messagetext.ToString();
+            WritablText.text = Messagetext;
         }
     }
 
