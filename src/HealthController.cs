@@ -111,8 +111,8 @@ public abstract class HealthController : MonoBehaviour
         {
           power = power + 5;
           hud.UpdateHealthBar(power);
-          GameObject a = Instantiate(healthText);
-          LeanTween.moveLocalY(a, -33.68f, 1.25f);
+          GameObject floatingText = Instantiate(healthText);
+          LeanTween.moveLocalY(floatingText, -33.68f, 1.25f);
 
         }
       }

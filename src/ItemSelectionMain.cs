@@ -28,7 +28,7 @@ public class ItemSelectionMain : MonoBehaviour
     /// <summary>
     /// Index of the shown item, starting at 0; it also decides which price and unlock entry apply.
     /// </summary>
-    private int i;
+    private int itemIndex;
     [Header("Texts")]
     public Text TotalCoins;
     public Text Price;
@@ -58,48 +58,48 @@ public class ItemSelectionMain : MonoBehaviour
         // Unlocked item indexes are kept as one comma-separated string, for example "0,2,3".
         UnlockedItemsList = UnlockItems.Split(',').ToList();
         // Moving past the last item wraps to the first. With 4 items, index 3 goes to 0.
-        if (i < ItemsList.Length - 1)
+        if (itemIndex < ItemsList.Length - 1)
         {
-            ItemsList[i].SetActive(false);
-            i++;
-            ItemsList[i].SetActive(true);
+            ItemsList[itemIndex].SetActive(false);
+            itemIndex++;
+            ItemsList[itemIndex].SetActive(true);
         }
         else
         {
-            ItemsList[i].SetActive(false);
-            i = 0;
-            ItemsList[i].SetActive(true);
+            ItemsList[itemIndex].SetActive(false);
+            itemIndex = 0;
+            ItemsList[itemIndex].SetActive(true);
         }
         // When everything is unlocked the lock check is skipped and every item shows as playable.
         if(Preferences.Instance.UnlockedAll == 1){
-            ShowNextUnlockedItem(i);
+            ShowNextUnlockedItem(itemIndex);
         }
         else{
-            showNewItem(i);
+            showNewItem(itemIndex);
         }
         PlaySound();
     }
     public void btnPrev()
     {
-        if (i > 0)
+        if (itemIndex > 0)
         {
-            ItemsList[i].SetActive(false);
-            i--;
-            ItemsList[i].SetActive(true);
+            ItemsList[itemIndex].SetActive(false);
+            itemIndex--;
+            ItemsList[itemIndex].SetActive(true);
         }
         else
         {
-            ItemsList[i].SetActive(false);
+            ItemsList[itemIndex].SetActive(false);
             // Moving back from the first item wraps to the last one.
-            i = ItemsList.Length - 1;
-            ItemsList[i].SetActive(true);
+            itemIndex = ItemsList.Length - 1;
+            ItemsList[itemIndex].SetActive(true);
         }
             PlaySound();
             if(Preferences.Instance.UnlockedAll == 1){
-                ShowNextUnlockedItem(i);
+                ShowNextUnlockedItem(itemIndex);
             }
             else{
-                showNewItem(i);
+                showNewItem(itemIndex);
             }
     }
 
@@ -115,7 +115,7 @@ public class ItemSelectionMain : MonoBehaviour
         Itemselection.SetActive(false);
         GameType.SetActive(true);
         // Stored one-based, so item index 0 is saved as 1; levelManager subtracts 1 again.
-        Preferences.Instance.Itemselected = i + 1;
+        Preferences.Instance.Itemselected = itemIndex + 1;
         Debug.Log("Item Selected" + Preferences.Instance.Itemselected);
     }
     public void BtnUnlockAll(){
@@ -134,12 +134,12 @@ public class ItemSelectionMain : MonoBehaviour
     {
         // A purchase needs at least the full price; with too few coins nothing is spent and a
         // message shows for two seconds.
-        if (Preferences.Instance.Coins >= PricesList[i])
+        if (Preferences.Instance.Coins >= PricesList[itemIndex])
         {
-            Preferences.Instance.Coins -= PricesList[i];
+            Preferences.Instance.Coins -= PricesList[itemIndex];
             // Appends the index to the stored list; the setter saves at once. Buying item 2 turns
             // "0" into "0,2".
-            Preferences.Instance.UnlockedItems+=","+ i;
+            Preferences.Instance.UnlockedItems+=","+ itemIndex;
             priceImg.SetActive(false);
             btnUnloack.SetActive(false);
             LockImage.SetActive(false);

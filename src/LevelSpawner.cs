@@ -127,11 +127,11 @@ public class LevelSpawner : MonoBehaviour
                 }
                 break;
         }
-        // Integer Random.Range excludes the max, so i1 is 0 to 3 and PlayerSpawnPoints needs at
+        // Integer Random.Range excludes the max, so spawnPoint is 0 to 3 and PlayerSpawnPoints needs at
         // least four entries.
-        int i1 = Random.Range(0, 4);
-        Player.transform.position = PlayerSpawnPoints[i1].position;
-        Player.transform.rotation = PlayerSpawnPoints[i1].rotation;
+        int spawnPoint = Random.Range(0, 4);
+        Player.transform.position = PlayerSpawnPoints[spawnPoint].position;
+        Player.transform.rotation = PlayerSpawnPoints[spawnPoint].rotation;
         AIContoller.manager.playerCamera.target = Player.transform;
     }
 

@@ -70,11 +70,11 @@ public class TimerCount : MonoBehaviour
     {
         // For example, 100 seconds shows as "01:40".
         float min = Mathf.Floor(time / 60);
-        string texts = min.ToString("00");
+        string minText = min.ToString("00");
         float sec = Mathf.Floor(time % 60);
-        string textss = sec.ToString("00");
-        print(string.Format("{0}:{1}", texts, textss));
-        timerText.text = string.Format("{0}:{1}", texts, textss);
+        string secText = sec.ToString("00");
+        print(string.Format("{0}:{1}", minText, secText));
+        timerText.text = string.Format("{0}:{1}", minText, secText);
     }
 
     void BlastOff()

@@ -49,7 +49,7 @@ public class TouchToPlayer : MonoBehaviour
                     {
                         ResetAnimationOfPreviousPlayer(hit.collider.tag, hit.collider.gameObject);
                         // The default character's collider comes back at once, instead of waiting
-                        // the 2 seconds in wait.
+                        // the 2 seconds in waitForPreviousPlayerSwap.
                         if (PreviousPlayerSelected == PlayerCharacter1)
                         {
                             PlayerCharacter1.GetComponent<BoxCollider>().enabled = true;
@@ -58,10 +58,10 @@ public class TouchToPlayer : MonoBehaviour
                     hit.collider.gameObject.GetComponent<OriginalPosition>().Trail1.SetActive(true);
                     hit.collider.gameObject.GetComponent<OriginalPosition>().Trail2.SetActive(true);
                     // The tapped character can't be tapped again until it becomes the previous
-                    // selection and wait turns its collider back on.
+                    // selection and waitForPreviousPlayerSwap turns its collider back on.
                     hit.collider.enabled = false;
                     hit.collider.gameObject.GetComponent<Animator>().SetTrigger("Action");
-                    StartCoroutine(wait2(hit.collider.gameObject));
+                    StartCoroutine(waitForPlayerButtons(hit.collider.gameObject));
                 }
             }
         }
@@ -72,9 +72,9 @@ public class TouchToPlayer : MonoBehaviour
     /// </summary>
     private void DisableClicks()
     {
-        foreach (GameObject setTag in players)
+        foreach (GameObject character in players)
         {
-            setTag.tag = "Untagged";
+            character.tag = "Untagged";
         }
         StartCoroutine(EnableClicks());
     }
@@ -82,27 +82,27 @@ public class TouchToPlayer : MonoBehaviour
     private IEnumerator EnableClicks()
     {
         yield return new WaitForSeconds(2f);
-        foreach (GameObject setTag in players)
+        foreach (GameObject character in players)
         {
-            setTag.tag = "Player";
+            character.tag = "Player";
         }
     }
 
     private void ResetAnimationOfPreviousPlayer(string Tag, GameObject player)
     {
-        // PreviousPlayerSelected is replaced only when wait finishes 2 seconds later. Until then
-        // it still refers to the old character.
+        // PreviousPlayerSelected is replaced only when waitForPreviousPlayerSwap finishes 2 seconds
+        // later. Until then it still refers to the old character.
         PreviousPlayerSelected.GetComponent<Animator>().SetTrigger("Back");
-        StartCoroutine(wait(player));
+        StartCoroutine(waitForPreviousPlayerSwap(player));
         Debug.LogError("Ho gya reset");
     }
 
-    private IEnumerator wait2(GameObject player)
+    private IEnumerator waitForPlayerButtons(GameObject player)
     {
         yield return new WaitForSeconds(1f);
         // PlayerNumber picks the panel: 1, 2 and 3 each have a branch. Any other number leaves the
         // buttons as they were.
-        playerSelect.count = player.gameObject.GetComponent<OriginalPosition>().PlayerNumber;
+        playerSelect.count = player.GetComponent<OriginalPosition>().PlayerNumber;
         // Each branch hides the other two characters' buttons. A purchase status of 1 shows Select
         // and the purchased label. Any other value shows Buy with the price.
         if (playerSelect.count == 3)                                                          //franklin
@@ -178,12 +178,12 @@ public class TouchToPlayer : MonoBehaviour
         player.GetComponent<OriginalPosition>().Trail2.SetActive(false);
     }
 
-    private IEnumerator wait(GameObject player)
+    private IEnumerator waitForPreviousPlayerSwap(GameObject player)
     {
         yield return new WaitForSeconds(2f);
         // The 2-second delay matches EnableClicks, so the old character's collider and tag return
         // together.
         PreviousPlayerSelected.GetComponent<BoxCollider>().enabled = true;
-        PreviousPlayerSelected = player.gameObject;
+        PreviousPlayerSelected = player;
     }
 }

@@ -14,7 +14,7 @@ public class TriggerDetection : MonoBehaviour
     private LevelSpawner spawner;
     private CreateAI create_ai;
     private EffectsAccess m_effectsInstance;
-    private bool flag;
+    private bool drowned;
 
     private SoundManager m_soundManager;
     void Start()
@@ -25,7 +25,7 @@ public class TriggerDetection : MonoBehaviour
         create_ai = FindObjectOfType<CreateAI>();
         m_soundManager = SoundManager.Instance;
         m_effectsInstance = FindObjectOfType<EffectsAccess>();
-        flag = false;
+        drowned = false;
     }
 
     /// <summary>
@@ -101,11 +101,11 @@ public class TriggerDetection : MonoBehaviour
         }
         if (other.CompareTag("Water"))
         {
-            // flag makes the water death fire only once for this component, and the water collider
-            // is disabled as well.
-            if (!flag)
+            // drowned makes the water death fire only once for this component, and the water
+            // collider is disabled as well.
+            if (!drowned)
             {
-                flag = true;
+                drowned = true;
                 other.GetComponent<Collider>().enabled = false;
                 Hudscript.Instance.DisplayWaterWasted();
             }
