@@ -139,11 +139,6 @@ namespace UnityEngine
         }
     }
 
-    public static class LayerMask
-    {
-        public static int NameToLayer(string layerName) => -1;
-    }
-
     public enum KeyCode
     {
         None,
