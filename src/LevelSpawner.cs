@@ -127,8 +127,8 @@ public class LevelSpawner : MonoBehaviour
                 }
                 break;
         }
-        // Integer Random.Range excludes the max, so spawnPoint is 0 to 3 and PlayerSpawnPoints needs at
-        // least four entries.
+        // Integer Random.Range excludes the max, so spawnPoint is 0 to 3 and PlayerSpawnPoints needs
+        // at least four entries.
         int spawnPoint = Random.Range(0, 4);
         Player.transform.position = PlayerSpawnPoints[spawnPoint].position;
         Player.transform.rotation = PlayerSpawnPoints[spawnPoint].rotation;
